@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class GameManager : MonoBehaviour
+{
+    // Use this for initialization
+	void Start ()
+    {
+		
+	}
+}
