@@ -1,0 +1,154 @@
+// The scenes that Unity's scene files would hold: one builder per scene name, each making just the objects,
+// fields and tags its scripts use. Every button is a sprite named after it; buttons stand 2 units apart.
+using System;
+using UnityEngine;
+
+public static class Scenes
+{
+    private static readonly Color[] s_Colors = { Color.red, Color.green, Color.blue, Color.yellow, new Color(0.6f, 0.2f, 0.8f) };
+    private static int s_Mode;
+
+    public static void Register(int mode)
+    {
+        s_Mode = mode;
+        Add("00GameMenu", GameMenu);
+        Add("06SameGame", SameGame);
+    }
+
+    private static void Add(string name, Action build)
+    {
+        Engine.RegisterScene(name, () =>
+        {
+            Console.WriteLine("scene " + name);
+            build();
+        });
+    }
+
+    private static GameObject Obj(string name, float x, float y, params Type[] components)
+    {
+        GameObject go = new GameObject(name, components);
+        go.transform.position = new Vector3(x, y, 0);
+        return go;
+    }
+
+    private static GameObject SpriteObj(string name, float x, float y, params Type[] components)
+    {
+        GameObject go = Obj(name, x, y, components);
+        go.AddComponent<SpriteRenderer>().sprite = new Sprite(name);
+        return go;
+    }
+
+    private static TextMesh Text(string name, float x, float y, string text)
+    {
+        TextMesh tm = Obj(name, x, y).AddComponent<TextMesh>();
+        tm.text = text;
+        return tm;
+    }
+
+    private static T Child<T>(GameObject parent, string name) where T : Component
+    {
+        GameObject child = new GameObject(name);
+        child.transform.parent = parent.transform;
+        return child.AddComponent<T>();
+    }
+
+    private static void MainCamera()
+    {
+        Obj("Main Camera", 0, 0, typeof(Camera), typeof(csMyCamera));
+    }
+
+    private static GameObject Particle(string name, float duration)
+    {
+        GameObject go = Obj(name, 0, 0, typeof(csParticle));
+        go.AddComponent<ParticleSystem>().duration = duration;
+        go.transform.parent = null;
+        return Engine.MakePrefab(go);
+    }
+
+    private static Transform[] Hearts(int count)
+    {
+        Transform[] hearts = new Transform[count];
+        for (int i = 0; i < count; i++)
+        {
+            GameObject heart = SpriteObj("Heart", 0, 0, typeof(Rigidbody2D), typeof(csHeart));
+            heart.GetComponent<Rigidbody2D>().isKinematic = true;
+            heart.GetComponent<SpriteRenderer>().color = s_Colors[i];
+            hearts[i] = heart.transform;
+        }
+        return hearts;
+    }
+
+    private static void Clouds()
+    {
+        for (int i = 0; i < 3; i++)
+        {
+            SpriteObj("Cloud", 6.5f, 9, typeof(Rigidbody2D), typeof(csCloud)).GetComponent<Rigidbody2D>().isKinematic = true;
+        }
+    }
+
+    /// <summary>The pieces every game scene shares: camera, colours, hearts, sounds, particles, score, the Menu,
+    /// Sound and Exit buttons, and clouds.</summary>
+    private static void Shared()
+    {
+        MainCamera();
+        Obj("MyColor", 0, 0).AddComponent<csMyColor>().m_BlockColor = s_Colors;
+        Obj("HeartPosition", 0, 0).AddComponent<csHeartPosition>().m_ColorTr = Hearts(5);
+
+        GameObject audio = Obj("Audio", 0, 0, typeof(AudioSource));
+        csAudio clips = audio.AddComponent<csAudio>();
+        clips.Select = new AudioClip("Select", 0.3f);
+        clips.Gravitas = new AudioClip("Gravitas", 0.3f);
+        clips.EFFECT2 = new AudioClip("EFFECT2", 0.5f);
+        Obj("AudioManager", 0, 0).AddComponent<csAudioManager>().m_AudioPreb = Engine.MakePrefab(audio);
+
+        csParticleManager particles = Obj("ParticleManager", 0, 0).AddComponent<csParticleManager>();
+        particles.m_Particle = new[] { Particle("Effect1", 0.5f), Particle("Effect2", 0.5f), Particle("Effect3", 0.5f) };
+        particles.m_NextParticle = Particle("Next", 1);
+        particles.m_TTParticle = Particle("TT", 2);
+        particles.m_PlusParticle = Particle("Plus", 0.5f);
+        particles.m_XParticle = Particle("X", 0.5f);
+        particles.m_GoodParticle = Particle("Good", 2);
+
+        csMyScore score = Obj("MyScore", 0, 0).AddComponent<csMyScore>();
+        score.m_TextMeshBestScore = Text("BestScore", 1, 9, "");
+        score.m_TextMeshScore = Text("Score", 3, 9, "");
+
+        csMyBtn btn = Obj("MyBtn", 0, 0).AddComponent<csMyBtn>();
+        btn.m_BtnMenuTr = SpriteObj("Menu", -5, 9).transform;
+        btn.m_BtnSoundTr = SpriteObj("Sound", -3, 9).transform;
+        btn.m_BtnExitTr = SpriteObj("Exit", 5, 9).transform;
+        btn.m_SoundSr = btn.m_BtnSoundTr.GetComponent<SpriteRenderer>();
+        btn.m_SoundOn = new Sprite("SoundOn");
+        btn.m_SoundOff = new Sprite("SoundOff");
+        Clouds();
+    }
+
+    private static void GameMenu()
+    {
+        MainCamera();
+        csGameMenuBtn menu = Obj("GameMenu", 0, 0).AddComponent<csGameMenuBtn>();
+        menu.m_BtnMatch = SpriteObj("Match", -3, 3).transform;
+        menu.m_BtnLine = SpriteObj("Line", 0, 3).transform;
+        menu.m_BtnPuzzleBubble = SpriteObj("PuzzleBubble", 3, 3).transform;
+        menu.m_BtnBrickBreaker = SpriteObj("BrickBreaker", -3, 0).transform;
+        menu.m_BtnSlidePuzzle = SpriteObj("SlidePuzzle", 0, 0).transform;
+        menu.m_BtnSameGame = SpriteObj("SameGame", 3, 0).transform;
+        menu.m_BtnExit = SpriteObj("Exit", 0, -4).transform;
+        Obj("Watch", 0, 6).AddComponent<TextMesh>().gameObject.AddComponent<csWatchText>();
+        Obj("Admob", 0, 0).AddComponent<csAdmob>();
+        Hearts(5);
+        Clouds();
+    }
+
+    private static void SameGame()
+    {
+        Shared();
+        GameObject block = SpriteObj("Block", 0, 0, typeof(Rigidbody2D), typeof(csSame));
+        block.GetComponent<Rigidbody2D>().isKinematic = true;
+        csSameManager same = Obj("SameManager", 0, 0).AddComponent<csSameManager>();
+        same.m_SamePreb = Engine.MakePrefab(block);
+        same.m_BtnShuffleTr = SpriteObj("Shuffle", 4, -9).transform;
+        same.m_CountText = Text("Count", 4, -9, "3");
+        same.m_ReStartTr = SpriteObj("ReStart", 0, 0).transform;
+    }
+}
