@@ -12,6 +12,8 @@ public static class Scenes
     {
         s_Mode = mode;
         Add("00GameMenu", GameMenu);
+        Add("01Match", Match);
+        Add("02Line", Line);
         Add("06SameGame", SameGame);
     }
 
@@ -140,13 +142,47 @@ public static class Scenes
         Clouds();
     }
 
+    /// <summary>A board piece: a sprite with a kinematic Rigidbody2D and its script, kept as a prefab.</summary>
+    private static GameObject Piece(string name, Type script)
+    {
+        GameObject piece = SpriteObj(name, 0, 0, typeof(Rigidbody2D), script);
+        piece.GetComponent<Rigidbody2D>().isKinematic = true;
+        return Engine.MakePrefab(piece);
+    }
+
+    /// <summary>The charge meter's texts and effect button of 01Match and 02Line.</summary>
+    private static SpriteRenderer EffectButton(out TextMesh count, out TextMesh max)
+    {
+        count = Text("Count", -2, -9, "0");
+        max = Text("Max", 0, -9, "");
+        return SpriteObj("Effect", 4, -9).GetComponent<SpriteRenderer>();
+    }
+
+    private static void Match()
+    {
+        Shared();
+        Obj("MatchManager", 0, 0).AddComponent<csMatchManager>().m_BlockPreb = Piece("Tile", typeof(csMatch));
+        csMatchBtn btn = Obj("MatchBtn", 0, 0).AddComponent<csMatchBtn>();
+        btn.m_BtnColorSr = EffectButton(out btn.m_CountText, out btn.m_MaxText);
+        btn.m_BtnEffectTr = btn.m_BtnColorSr.transform;
+    }
+
+    private static void Line()
+    {
+        Shared();
+        GameObject heart = Piece("LineHeart", typeof(csLine));
+        heart.GetComponent<csLine>().m_ClickSprite = new Sprite("HeartClick");
+        Obj("LineManager", 0, 0).AddComponent<csLineManager>().m_BlockPreb = heart;
+        csLineBtn btn = Obj("LineBtn", 0, 0).AddComponent<csLineBtn>();
+        btn.m_BtnColorSr = EffectButton(out btn.m_CountText, out btn.m_MaxText);
+        btn.m_BtnEffectTr = btn.m_BtnColorSr.transform;
+    }
+
     private static void SameGame()
     {
         Shared();
-        GameObject block = SpriteObj("Block", 0, 0, typeof(Rigidbody2D), typeof(csSame));
-        block.GetComponent<Rigidbody2D>().isKinematic = true;
         csSameManager same = Obj("SameManager", 0, 0).AddComponent<csSameManager>();
-        same.m_SamePreb = Engine.MakePrefab(block);
+        same.m_SamePreb = Piece("Block", typeof(csSame));
         same.m_BtnShuffleTr = SpriteObj("Shuffle", 4, -9).transform;
         same.m_CountText = Text("Count", 4, -9, "3");
         same.m_ReStartTr = SpriteObj("ReStart", 0, 0).transform;

@@ -19,6 +19,7 @@ public class Play
         PlayerPrefs.DeleteAll();
         UnityEngine.Random.InitState(seed);
         m_Player = Run(() => new Player(scene, mode), out _);
+        Do("wait 0.1");
     }
 
     /// <summary>Runs the commands and returns what the player printed.</summary>

@@ -48,6 +48,7 @@ namespace UnityEngine
         public static void Load(string name)
         {
             QuitRequested = false;
+            Input.s_Held = false;
             s_PendingScene = name;
             SwitchScene();
         }
