@@ -14,6 +14,7 @@ public static class Scenes
         Add("00GameMenu", GameMenu);
         Add("01Match", Match);
         Add("02Line", Line);
+        Add("03PuzzleBubble", PuzzleBubble);
         Add("06SameGame", SameGame);
     }
 
@@ -101,6 +102,7 @@ public static class Scenes
         clips.Select = new AudioClip("Select", 0.3f);
         clips.Gravitas = new AudioClip("Gravitas", 0.3f);
         clips.EFFECT2 = new AudioClip("EFFECT2", 0.5f);
+        clips.Notification = new AudioClip("Notification", 0.5f);
         Obj("AudioManager", 0, 0).AddComponent<csAudioManager>().m_AudioPreb = Engine.MakePrefab(audio);
 
         csParticleManager particles = Obj("ParticleManager", 0, 0).AddComponent<csParticleManager>();
@@ -176,6 +178,58 @@ public static class Scenes
         csLineBtn btn = Obj("LineBtn", 0, 0).AddComponent<csLineBtn>();
         btn.m_BtnColorSr = EffectButton(out btn.m_CountText, out btn.m_MaxText);
         btn.m_BtnEffectTr = btn.m_BtnColorSr.transform;
+    }
+
+    /// <summary>A wall: a sprite-less box collider spanning the given corners.</summary>
+    private static void Wall(string tag, float x1, float y1, float x2, float y2, bool trigger)
+    {
+        GameObject wall = Obj(tag, (x1 + x2) / 2, (y1 + y2) / 2);
+        wall.tag = tag;
+        BoxCollider2D box = wall.AddComponent<BoxCollider2D>();
+        box.size = new Vector2(x2 - x1, y2 - y1);
+        box.isTrigger = trigger;
+    }
+
+    /// <summary>The two bars of an aim guide, hidden by the scripts until the button is held.</summary>
+    private static GameObject[] Bars()
+    {
+        return new[] { SpriteObj("Bar", 0, 0), SpriteObj("Bar", 0, 0) };
+    }
+
+    private static GameObject Ball(string name, Type script, float radius)
+    {
+        GameObject ball = SpriteObj(name, 0, 0, typeof(Rigidbody2D), script);
+        ball.AddComponent<CircleCollider2D>().radius = radius;
+        return ball;
+    }
+
+    private static void PuzzleBubble()
+    {
+        Shared();
+        Wall("RLWall", -7, -10, -6, 6, false);
+        Wall("RLWall", 6, -10, 7, 6, false);
+        Wall("TopWall", -6, 6, 6, 7, true);
+
+        GameObject bubble = Piece("Bubble", typeof(csBubbleStone));
+        bubble.tag = "Bubble";
+        CircleCollider2D bubbleCollider = bubble.AddComponent<CircleCollider2D>();
+        bubbleCollider.isTrigger = true;
+        csBubbleManager bubbles = Obj("BubbleManager", 0, 0).AddComponent<csBubbleManager>();
+        bubbles.m_BubbleStonePreb = bubble;
+        bubbles.m_BubbleBallPreb = Engine.MakePrefab(Ball("Ball", typeof(csBubbleBall), 0.4f));
+        bubbles.m_SpriteHeartWhite = new Sprite("White");
+        bubbles.m_NextBallColor = SpriteObj("NextBall", -2, -9).GetComponent<SpriteRenderer>();
+
+        csBubbleBar bar = Obj("BubbleBar", 0, 0).AddComponent<csBubbleBar>();
+        bar.m_bar = Bars();
+        bar.m_BtnNextTr = SpriteObj("Next", 4, -9).transform;
+
+        TextAsset[] stages = new TextAsset[3];
+        for (int i = 0; i < 3; i++)
+        {
+            stages[i] = new TextAsset(System.IO.File.ReadAllText(System.IO.Path.Combine(AppContext.BaseDirectory, "Stages", "Stage" + (i + 1) + ".txt")));
+        }
+        Obj("BubbleStageBuild", 0, 0).AddComponent<csBubbleStageBuild>().m_StageTextAsset = stages;
     }
 
     private static void SameGame()

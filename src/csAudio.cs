@@ -9,6 +9,7 @@ public class csAudio : MonoBehaviour {
     public AudioClip Select;
     public AudioClip Gravitas;
     public AudioClip EFFECT2;
+    public AudioClip Notification;
 
     void Awake() {
         m_AudioSource = GetComponent<AudioSource>();
@@ -22,6 +23,8 @@ public class csAudio : MonoBehaviour {
             clip = Gravitas;
         } else if(name.Equals("EFFECT2")) {
             clip = EFFECT2;
+        } else if(name.Equals("Notification")) {
+            clip = Notification;
         }
         if(clip != null) {
             m_AudioSource.PlayOneShot(clip);

@@ -34,6 +34,7 @@ public class csAudioManager : MonoBehaviour {
     }
 
     public void PlayAudioNotification() {
+        PlayAudio("Notification");
     }
 
     public void PlayAudioRadar() {
