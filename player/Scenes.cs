@@ -15,6 +15,7 @@ public static class Scenes
         Add("01Match", Match);
         Add("02Line", Line);
         Add("03PuzzleBubble", PuzzleBubble);
+        Add("04BrickBreaker", BrickBreaker);
         Add("06SameGame", SameGame);
     }
 
@@ -230,6 +231,54 @@ public static class Scenes
             stages[i] = new TextAsset(System.IO.File.ReadAllText(System.IO.Path.Combine(AppContext.BaseDirectory, "Stages", "Stage" + (i + 1) + ".txt")));
         }
         Obj("BubbleStageBuild", 0, 0).AddComponent<csBubbleStageBuild>().m_StageTextAsset = stages;
+    }
+
+    /// <summary>A thin trigger on one face of a brick stone, tagged with the face's name.</summary>
+    private static void Face(GameObject stone, string tag, float x, float y)
+    {
+        BoxCollider2D face = Child<BoxCollider2D>(stone, tag);
+        face.gameObject.tag = tag;
+        face.isTrigger = true;
+        face.size = x == 0 ? new Vector2(1, 0.02f) : new Vector2(0.02f, 1);
+        face.transform.localPosition = new Vector3(x, y, 0);
+    }
+
+    private static void BrickBreaker()
+    {
+        Shared();
+        Wall("RLWall", -7, -7.25f, -6, 6, false);
+        Wall("RLWall", 6, -7.25f, 7, 6, false);
+        Wall("TopWall", -6, 6, 6, 7, false);
+        Wall("BottomWall", -6, -8.25f, 6, -7.25f, false);
+
+        csBrickManager bricks = Obj("BrickManager", 0, 0).AddComponent<csBrickManager>();
+        GameObject heart = Piece("BrickHeart", typeof(csBrickHeart));
+        heart.AddComponent<BoxCollider2D>().isTrigger = true;
+        bricks.m_BrickHeartPreb = heart;
+
+        GameObject stone = SpriteObj("Stone", 0, 0, typeof(Rigidbody2D), typeof(BoxCollider2D));
+        stone.GetComponent<Rigidbody2D>().isKinematic = true;
+        Child<TextMesh>(stone, "Number");
+        Face(stone, "RStone", 0.5f, 0);
+        Face(stone, "LStone", -0.5f, 0);
+        Face(stone, "TopStone", 0, 0.5f);
+        Face(stone, "BottomStone", 0, -0.5f);
+        stone.AddComponent<csBrickStone>();
+        bricks.m_BrickStonePreb = Engine.MakePrefab(stone);
+
+        GameObject ball = Ball("BrickBall", typeof(csBrickBall), 0.2f);
+        ball.tag = "BrickBall";
+        bricks.m_BrickBallPreb = Engine.MakePrefab(ball);
+
+        GameObject addBall = SpriteObj("AddBall", 0, 0, typeof(csBrickAddBall));
+        addBall.AddComponent<CircleCollider2D>().isTrigger = true;
+        bricks.m_BrickAddBallPreb = Engine.MakePrefab(addBall);
+
+        bricks.m_SpriteWhite = new Sprite("White");
+        bricks.m_BallCountText = Text("BallCount", -2, -9, "");
+        bricks.m_BtnDownTr = SpriteObj("Down", 4, -9).transform;
+        bricks.m_BtnDownColor = bricks.m_BtnDownTr.GetComponent<SpriteRenderer>();
+        Obj("BrickBar", 0, 0).AddComponent<csBrickBar>().m_bar = Bars();
     }
 
     private static void SameGame()

@@ -67,6 +67,7 @@ public class csBrickBar : MonoBehaviour {
                 BarActive(false);
                 if (m_dirPos1 == Vector2.zero) { return; }
                 csBrickManager.g_instance.ShootBalls(m_dirPos1);
+                m_dirPos1 = Vector2.zero;
                 m_IsReadyBall = false;
             }
         }
