@@ -16,6 +16,7 @@ public static class Scenes
         Add("02Line", Line);
         Add("03PuzzleBubble", PuzzleBubble);
         Add("04BrickBreaker", BrickBreaker);
+        Add("05SlidePuzzle", SlidePuzzle);
         Add("06SameGame", SameGame);
     }
 
@@ -279,6 +280,40 @@ public static class Scenes
         bricks.m_BtnDownTr = SpriteObj("Down", 4, -9).transform;
         bricks.m_BtnDownColor = bricks.m_BtnDownTr.GetComponent<SpriteRenderer>();
         Obj("BrickBar", 0, 0).AddComponent<csBrickBar>().m_bar = Bars();
+    }
+
+    private static void SlidePuzzle()
+    {
+        Shared();
+        GameObject tile = SpriteObj("Slide", 0, 0);
+        Child<TextMesh>(tile, "SlideNumber");
+        tile.AddComponent<csSlide>();
+        csSlideManager slides = Obj("SlideManager", 0, 0).AddComponent<csSlideManager>();
+        slides.m_SlidePreb = Engine.MakePrefab(tile);
+        slides.m_BtnStartTr = SpriteObj("Start", -4, -9).transform;
+        slides.m_BtnStartText = Text("StartText", -4, -9, "Start");
+        slides.m_BtnCountTr = SpriteObj("CountBtn", 0, -9).transform;
+        slides.m_BtnCountText = Text("CountText", 0, -9, "");
+        slides.m_BtnColorTr = SpriteObj("ColorBtn", 4, -9).transform;
+        slides.m_BtnColorText = Text("ColorText", 4, -9, "");
+
+        csSlideCount picker = Obj("SlideCount", 10, -1).AddComponent<csSlideCount>();
+        picker.m_BtnModeTr = new Transform[7];
+        picker.m_ModeColor = new SpriteRenderer[7];
+        for (int i = 0; i < 7; i++)
+        {
+            SpriteRenderer size = Child<SpriteRenderer>(picker.gameObject, "Size" + (i + 3));
+            size.sprite = new Sprite(size.name);
+            size.transform.localPosition = new Vector3(-3 + 2 * (i % 4), i < 4 ? 1 : -1, 0);
+            picker.m_BtnModeTr[i] = size.transform;
+            picker.m_ModeColor[i] = size;
+        }
+
+        csSlideScore score = Obj("SlideScore", 0, 0).AddComponent<csSlideScore>();
+        score.m_TimeText = Text("Time", -4.5f, 8.2f, "");
+        score.m_MovesText = Text("Moves", -1.5f, 8.2f, "");
+        score.m_BestTimeTest = Text("BestTime", 1.5f, 8.2f, "");
+        score.m_BestMovesText = Text("BestMoves", 4.5f, 8.2f, "");
     }
 
     private static void SameGame()

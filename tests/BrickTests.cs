@@ -69,7 +69,7 @@ public class BrickTests
         Assert.Equal("", play.Do("click 4 -9"));
         play.Do("click -5 -5", "wait 0.3");
         Assert.True(play.Show("BrickBall")[0].Y > -6);
-        Assert.Contains("sound EFFECT2", play.Do("click 4 -9"));
+        Assert.Contains("sound EFFECT2", play.Do("click 4 -9", "wait 0.5"));
         Assert.Equal(-7f, play.Show("BrickBall")[0].Y);
         Assert.Equal("white", play.Show("Down")[0].Color);
         Assert.Equal(2.25f, play.Show("Number").Min(n => n.Y));
