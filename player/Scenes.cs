@@ -1,6 +1,7 @@
 // The scenes that Unity's scene files would hold: one builder per scene name, each making just the objects,
 // fields and tags its scripts use. Every button is a sprite named after it; buttons stand 2 units apart.
 using System;
+using System.Linq;
 using UnityEngine;
 
 public static class Scenes
@@ -18,6 +19,8 @@ public static class Scenes
         Add("04BrickBreaker", BrickBreaker);
         Add("05SlidePuzzle", SlidePuzzle);
         Add("06SameGame", SameGame);
+        Add("07Mine", Mine);
+        Add("08BtnClick", ButtonClick);
     }
 
     private static void Add(string name, Action build)
@@ -324,5 +327,62 @@ public static class Scenes
         same.m_BtnShuffleTr = SpriteObj("Shuffle", 4, -9).transform;
         same.m_CountText = Text("Count", 4, -9, "3");
         same.m_ReStartTr = SpriteObj("ReStart", 0, 0).transform;
+    }
+
+    /// <summary>What would call csMineManager.MineStart: starts the board with the command line's MODE.</summary>
+    private class MineStarter : MonoBehaviour
+    {
+        void Start()
+        {
+            csMineManager.g_instance.MineStart(s_Mode);
+        }
+    }
+
+    private static void Mine()
+    {
+        MainCamera();
+        GameObject cell = SpriteObj("Cell", 0, 0);
+        Child<TextMesh>(cell, "MineNumber");
+        csMine mine = cell.AddComponent<csMine>();
+        mine.m_WhiteSprite = new Sprite("White");
+        mine.m_FlagSprite = new Sprite("Flag");
+        mine.m_MineSprite = new Sprite("Mine");
+        GameObject manager = Obj("MineManager", 0, 0, typeof(csMineManager), typeof(MineStarter));
+        manager.GetComponent<csMineManager>().m_MinePreb = Engine.MakePrefab(cell);
+    }
+
+    /// <summary>A UI Button's OnClick: calls BtnClick.ButtonClickTest on a release inside its rectangle.</summary>
+    private class UiButton : MonoBehaviour
+    {
+        public BtnClick m_OnClick;
+
+        void Update()
+        {
+            RectTransform rect = (RectTransform)transform;
+            Vector3 p = Input.mousePosition, c = UnityEngine.Camera.main.WorldToScreenPoint(rect.position);
+            if (Input.GetButtonUp("Fire1") && Math.Abs(p.x - c.x) <= rect.sizeDelta.x / 2 && Math.Abs(p.y - c.y) <= rect.sizeDelta.y / 2)
+            {
+                m_OnClick.ButtonClickTest();
+            }
+        }
+    }
+
+    private static RectTransform Ui(string name, float x, float y, float width, float height, params Type[] components)
+    {
+        RectTransform rect = (RectTransform)Obj(name, x, y, new[] { typeof(RectTransform) }.Concat(components).ToArray()).transform;
+        rect.sizeDelta = new Vector2(width, height);
+        return rect;
+    }
+
+    private static void ButtonClick()
+    {
+        MainCamera();
+        Obj("EventSystem", 0, 0, typeof(UnityEngine.EventSystems.EventSystem));
+        BtnClick test = Obj("BtnClick", 0, 0).AddComponent<BtnClick>();
+        test.ani = Ui("Ani", 0, 7, 100, 100, typeof(Animator)).GetComponent<Animator>();
+        test.TextTest = Ui("TextTest", 0, 4, 200, 60, typeof(UnityEngine.UI.Text)).GetComponent<UnityEngine.UI.Text>();
+        test.TextTest.text = "bbb";
+        test.green = Ui("Green", 0, 0, 50, 80);
+        Ui("Button", 0, -4, 160, 60, typeof(UiButton)).GetComponent<UiButton>().m_OnClick = test;
     }
 }

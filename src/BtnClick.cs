@@ -59,7 +59,5 @@ public class BtnClick : MonoBehaviour
             this.TextTest.GetComponent<Text>().text = "aaa";
             this.green.sizeDelta = new Vector2(100, this.green.sizeDelta.y);
         }
-        // Disabling stops Update, so click logging and Escape quitting end after the first toggle.
-        this.enabled = false;
     }
 }

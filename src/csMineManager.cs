@@ -74,6 +74,7 @@ public class csMineManager : MonoBehaviour
                 // Cells are tested row by row; the break only leaves the inner loop.
                 if (m_csMine[j, i].GetDistance(pos))
                 {
+                    m_csMine[j, i].FlipMine();
                     break;
                 }
             }
