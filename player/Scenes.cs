@@ -69,7 +69,6 @@ public static class Scenes
     {
         GameObject go = Obj(name, 0, 0, typeof(csParticle));
         go.AddComponent<ParticleSystem>().duration = duration;
-        go.transform.parent = null;
         return Engine.MakePrefab(go);
     }
 
@@ -358,9 +357,7 @@ public static class Scenes
 
         void Update()
         {
-            RectTransform rect = (RectTransform)transform;
-            Vector3 p = Input.mousePosition, c = UnityEngine.Camera.main.WorldToScreenPoint(rect.position);
-            if (Input.GetButtonUp("Fire1") && Math.Abs(p.x - c.x) <= rect.sizeDelta.x / 2 && Math.Abs(p.y - c.y) <= rect.sizeDelta.y / 2)
+            if (Input.GetButtonUp("Fire1") && ((RectTransform)transform).Contains(Input.mousePosition))
             {
                 m_OnClick.ButtonClickTest();
             }

@@ -211,5 +211,12 @@ namespace UnityEngine
     public class RectTransform : Transform
     {
         public Vector2 sizeDelta = new Vector2(100, 100);
+
+        /// <summary>Whether the screen point lies in sizeDelta pixels centred on this position's screen point.</summary>
+        internal bool Contains(Vector3 screenPoint)
+        {
+            Vector3 c = Camera.main.WorldToScreenPoint(position);
+            return Math.Abs(screenPoint.x - c.x) <= sizeDelta.x / 2 && Math.Abs(screenPoint.y - c.y) <= sizeDelta.y / 2;
+        }
     }
 }

@@ -38,15 +38,12 @@ namespace UnityEngine.EventSystems
             }
         }
 
-        /// <summary>True while the pointer is inside an active RectTransform: sizeDelta pixels centred on the
-        /// screen point of its position.</summary>
+        /// <summary>True while the pointer is inside an active RectTransform.</summary>
         public bool IsPointerOverGameObject()
         {
-            Vector3 p = Input.mousePosition;
             foreach (RectTransform rt in FindObjectsOfType<RectTransform>())
             {
-                Vector3 c = Camera.main.WorldToScreenPoint(rt.position);
-                if (System.Math.Abs(p.x - c.x) <= rt.sizeDelta.x / 2 && System.Math.Abs(p.y - c.y) <= rt.sizeDelta.y / 2) return true;
+                if (rt.Contains(Input.mousePosition)) return true;
             }
             return false;
         }
