@@ -2,6 +2,7 @@
 // trigger and collision contacts, bounces off kinematic or static colliders, and RaycastAll.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -96,8 +97,7 @@ namespace UnityEngine
                     rb.transform.eulerAngles = new Vector3(e.x, e.y, e.z + rb.angularVelocity * dt);
                 }
             }
-            List<Collider2D> colliders = LiveColliders();
-            colliders.Sort((a, b) => (a.center.x - a.halfSize.x).CompareTo(b.center.x - b.halfSize.x));
+            List<Collider2D> colliders = LiveColliders().OrderBy(c => c.center.x - c.halfSize.x).ToList();
             HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
             List<(Collider2D, Collider2D)> began = new List<(Collider2D, Collider2D)>();
             for (int i = 0; i < colliders.Count; i++)
