@@ -18,7 +18,7 @@ public class Player
 
     public bool Quit { get { return Engine.QuitRequested; } }
 
-    /// <summary>Runs one command: click X Y, drag X1 Y1 X2 Y2, wait S, escape or show.</summary>
+    /// <summary>Runs one command: click X Y, drag X1 Y1 X2 Y2, hold X Y, wait S, escape or show.</summary>
     public void Run(string line)
     {
         string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
@@ -35,6 +35,11 @@ public class Player
             for (int i = 1; i <= 10; i++) Frames(n[0] + (n[2] - n[0]) * i / 10, n[1] + (n[3] - n[1]) * i / 10, true, 1);
             Frames(n[2], n[3], false, 1);
         }
+        else if (w.Length == 3 && w[0] == "hold" && numbers)
+        {
+            // A new press is held one frame after it, as in a click, so what the held button draws is seen.
+            Frames(n[0], n[1], true, Input.GetButton("Fire1") ? 1 : 2);
+        }
         else if (w.Length == 2 && w[0] == "wait" && numbers)
         {
             for (int i = 0; i < Math.Round(n[0] / Engine.DeltaTime) && !Quit; i++) Engine.Frame();
@@ -50,7 +55,7 @@ public class Player
         }
         else if (w.Length > 0)
         {
-            Console.WriteLine("can't read: " + line + " (commands: click X Y, drag X1 Y1 X2 Y2, wait S, escape, show)");
+            Console.WriteLine("can't read: " + line + " (commands: click X Y, drag X1 Y1 X2 Y2, hold X Y, wait S, escape, show)");
         }
     }
 

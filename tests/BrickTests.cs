@@ -1,29 +1,22 @@
 using System.Globalization;
 using System.Linq;
-using UnityEngine;
 using Xunit;
 
 public class BrickTests
 {
-    private static void Hold(float x, float y)
-    {
-        Engine.SetPointer(Camera.main.WorldToScreenPoint(new Vector3(x, y, 0)), true);
-        Engine.Frame();
-    }
-
     private static string Aim(float x, float y) { return string.Format(CultureInfo.InvariantCulture, "click {0} {1}", x, y); }
 
     [Fact]
     public void HoldingDrawsTheGuideToTheFirstWallAndItsBounce()
     {
         Play play = new Play("04BrickBreaker");
-        Hold(-5, -5);
+        play.Do("hold -5 -5");
         Seen[] bars = play.Show("Bar").OrderBy(b => b.Y).ToArray();
         Assert.Equal(2, bars.Length);
         Assert.Equal("-3 -5.8", bars[0].At);
         Assert.Equal(0f, bars[1].X, 1);
         Assert.Equal(-2.2f, bars[1].Y, 1);
-        Hold(-5, 7);
+        play.Do("hold -5 7");
         Assert.Empty(play.Show("Bar"));
         Assert.Equal("", play.Do("click 0 7", "wait 1"));
         Assert.Equal("0 -7", play.Show("BrickBall")[0].At);

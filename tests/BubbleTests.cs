@@ -1,5 +1,4 @@
 using System.Linq;
-using UnityEngine;
 using Xunit;
 
 public class BubbleTests
@@ -13,25 +12,18 @@ public class BubbleTests
         foreach (int[] b in bubbles) csBubbleManager.g_instance.CreateBubble(b[0], b[1], b[2]);
     }
 
-    private static void Hold(float x, float y)
-    {
-        Engine.SetPointer(Camera.main.WorldToScreenPoint(new Vector3(x, y, 0)), true);
-        Engine.Frame();
-    }
-
     [Fact]
     public void HoldingDrawsTheGuideAndReleasingShootsABallThatBouncesAndSticks()
     {
         Play play = new Play("03PuzzleBubble");
-        Hold(-5, -3);
-        Hold(-5, -3);
+        play.Do("hold -5 -3");
         Seen[] bars = play.Show("Bar").OrderBy(b => b.Y).ToArray();
         Assert.Equal(2, bars.Length);
         Assert.Equal(-3f, bars[0].X, 1);
         Assert.Equal(-4.6f, bars[0].Y, 1);
         Assert.Equal(-0.88f, bars[1].X, 1);
         Assert.Equal(1.9f, bars[1].Y, 1);
-        Hold(-5, 7);
+        play.Do("hold -5 7");
         Assert.Empty(play.Show("Bar"));
         play.Do("click 0 7", "wait 1");
         Assert.Equal("0 -7.5", play.Show("Ball")[0].At);
