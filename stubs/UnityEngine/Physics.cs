@@ -97,17 +97,17 @@ namespace UnityEngine
                     rb.transform.eulerAngles = new Vector3(e.x, e.y, e.z + rb.angularVelocity * dt);
                 }
             }
-            List<Collider2D> colliders = LiveColliders().OrderBy(c => c.center.x - c.halfSize.x).ToList();
+            var colliders = LiveColliders().Select(c => (collider: c, minX: c.center.x - c.halfSize.x)).OrderBy(p => p.minX).ToList();
             HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
             List<(Collider2D, Collider2D)> began = new List<(Collider2D, Collider2D)>();
             for (int i = 0; i < colliders.Count; i++)
             {
-                Collider2D a = colliders[i];
+                Collider2D a = colliders[i].collider;
                 float maxX = a.center.x + a.halfSize.x;
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
-                    Collider2D b = colliders[j];
-                    if (b.center.x - b.halfSize.x >= maxX) break;
+                    Collider2D b = colliders[j].collider;
+                    if (colliders[j].minX >= maxX) break;
                     Rigidbody2D ra = a.attachedRigidbody, rb = b.attachedRigidbody;
                     if ((ra == null && rb == null) || (ra != null && ra == rb)) continue;
                     if (!Overlap(a, b, out _, out _)) continue;
