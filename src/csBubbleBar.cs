@@ -143,7 +143,8 @@ public class csBubbleBar : MonoBehaviour
 				// 자식객체 모두 비활성화
 				BarActive( false );
 
-				// Release with no valid aim (pointer outside y -7..6) does not shoot.
+				// Release with no valid aim since the last shot (pointer outside y -7..6, or no held frame)
+				// does not shoot.
 				if ( m_dirPos1 == Vector2.zero )
 					return;
 
@@ -152,6 +153,7 @@ public class csBubbleBar : MonoBehaviour
 					if( m_dirPos1 != Vector2.zero )
 					{
 						csBubbleManager.g_instance.m_csBubbleBall.ShootBall( m_dirPos1 );
+						m_dirPos1 = Vector2.zero;
 						
 						// 조준선 숨기기
 						m_IsReadyBall = false;

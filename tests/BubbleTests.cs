@@ -54,6 +54,22 @@ public class BubbleTests
     }
 
     [Fact]
+    public void TapsBelowTheBoardWhileAMatchFallsNeverShootTheLastAimAgain()
+    {
+        // Each start offset puts a tap's release on a different frame, one of them the first after the fall.
+        foreach (string wait in new[] { "wait 0", "wait 0.02", "wait 0.04" })
+        {
+            Play play = new Play("03PuzzleBubble");
+            Board(play, new[] { 5, 0, 0 }, new[] { 6, 0, 0 }, new[] { 2, 0, 1 });
+            csBubbleManager.g_instance.m_csBubbleBall.SetColor(0);
+            play.Do("click 0 5", wait);
+            string printed = play.Do(Enumerable.Repeat("click 0 -9.5", 60).Concat(new[] { "wait 2" }).ToArray());
+            Assert.DoesNotContain("sound Gravitas", printed);
+            Assert.Single(play.Show("Bubble"));
+        }
+    }
+
+    [Fact]
     public void AShotWithoutMatchOnlyPlaysGravitas()
     {
         Play play = new Play("03PuzzleBubble");
