@@ -111,7 +111,8 @@ public class csMatch : MonoBehaviour {
                 transform.position = csMatchManager.g_instance.GetPosition(m_x, m_y);
             }
         }else if (m_state == State.Effect) {
-            if (Vector2.Distance(transform.position, m_EffectTarget) < 0.5f) {
+            // A poll may step past the 0.5 window, so a tile that has passed its target has arrived too.
+            if (Vector2.Distance(transform.position, m_EffectTarget) < 0.5f || Vector2.Dot(m_EffectTarget - transform.position, m_Rigidbody2D.velocity) <= 0) {
                 m_state = State.Stop;
                 // The manager leaves its Effect state only when every tile has added to this
                 // counter.

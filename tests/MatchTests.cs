@@ -33,7 +33,7 @@ public class MatchTests
                 (g[x, y], g[x + 1, y]) = (g[x + 1, y], g[x, y]);
                 bool match = AnyTriple(g);
                 (g[x, y], g[x + 1, y]) = (g[x + 1, y], g[x, y]);
-                if (match == matching) return string.Format(System.Globalization.CultureInfo.InvariantCulture, "drag {0} {1} {2} {1}", P(x), P(y), P(x) + 1);
+                if (match == matching) return string.Format(System.Globalization.CultureInfo.InvariantCulture, "drag {0} {1} {2} {1}", P(x), P(y) - 1.5f, P(x) + 1);
             }
         return null;
     }
