@@ -58,6 +58,7 @@ public class csSlideScore : MonoBehaviour {
 
     public void StopTime() {
         m_bTimeUp = false;
+        CancelInvoke("TimeUp");
     }
 
 	public void UpdateBestScore() {

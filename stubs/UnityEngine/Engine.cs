@@ -120,6 +120,11 @@ namespace UnityEngine
             s_Invokes.Add(new Invocation { m_Target = target, m_Method = method, m_Due = s_Time + delay, m_Rate = rate });
         }
 
+        internal static void CancelInvoke(MonoBehaviour target, string method)
+        {
+            s_Invokes.RemoveAll(i => i.m_Target == target && i.m_Method == method);
+        }
+
         /// <summary>Copies the object, its children and every component's fields, references inside the copied
         /// hierarchy re-pointed to the copy, then places it and wakes it.</summary>
         internal static GameObject Copy(GameObject original, Vector3 position, Vector3 euler)
