@@ -21,7 +21,7 @@ public class csAudioManager : MonoBehaviour {
     /// </summary>
     public void PlayAudio(string audio) {
         if(m_UseAudio == 1 && m_AudioPreb != null) {
-            GameObject ob = (GameObject)Instantiate(m_AudioPreb, Vector2.zero, Quaternion.identity);
+            GameObject ob = Instantiate(m_AudioPreb, Vector2.zero, Quaternion.identity);
             csAudio cs = ob.GetComponent<csAudio>();
             cs.Play(audio);
         }

@@ -50,17 +50,17 @@ public class csBrickManager : MonoBehaviour {
         int addBall = Random.Range(0, 8);
         for (int i = 0; i < 8; i++) {
             if (i == addBall) {
-                GameObject BrickBall = Instantiate(m_BrickAddBallPreb, Vector2.zero, Quaternion.identity) as GameObject;
+                GameObject BrickBall = Instantiate(m_BrickAddBallPreb, Vector2.zero, Quaternion.identity);
                 csBrickAddBall brickheart = BrickBall.GetComponent<csBrickAddBall>();
                 brickheart.SetBlock(i);
             }
             else if (Random.Range(0, 2) == 0) {
-                GameObject BrickStone = Instantiate(m_BrickStonePreb, Vector2.zero, Quaternion.identity) as GameObject;
+                GameObject BrickStone = Instantiate(m_BrickStonePreb, Vector2.zero, Quaternion.identity);
                 csBrickStone brickstone = BrickStone.GetComponent<csBrickStone>();
                 brickstone.SetBlock(i);
             }
             else {
-                GameObject BrickHeart = Instantiate(m_BrickHeartPreb, Vector2.zero, Quaternion.identity) as GameObject;
+                GameObject BrickHeart = Instantiate(m_BrickHeartPreb, Vector2.zero, Quaternion.identity);
                 csBrickHeart brickheart = BrickHeart.GetComponent<csBrickHeart>();
                 brickheart.SetBlock(i);
             }
@@ -73,7 +73,7 @@ public class csBrickManager : MonoBehaviour {
     void CreateBall() {
         // Volley size is capped at 999 balls.
         if (m_ballList.Count < 999) {
-            GameObject obj = Instantiate(m_BrickBallPreb, Vector3.zero, Quaternion.Euler(0, 0, 90)) as GameObject;
+            GameObject obj = Instantiate(m_BrickBallPreb, Vector3.zero, Quaternion.Euler(0, 0, 90));
             csBrickBall ball = obj.GetComponent<csBrickBall>();
             ball.OnYourMark();
             m_ballList.Add(ball);

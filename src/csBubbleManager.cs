@@ -210,7 +210,7 @@ public class csBubbleManager : MonoBehaviour
 	// 버블 만들기
 	public void CreateBubble( int x, int y, int ColorType )
 	{
-		GameObject preb = Instantiate( m_BubbleStonePreb, GetPosition( x, y ), Quaternion.identity ) as GameObject;
+		GameObject preb = Instantiate( m_BubbleStonePreb, GetPosition( x, y ), Quaternion.identity );
 		m_csBubbleStone[x, y] = preb.GetComponent<csBubbleStone>();
 
 		// 활성화
@@ -234,7 +234,7 @@ public class csBubbleManager : MonoBehaviour
 	{
 		// 다음 버블 볼 색상
 		// 이곳에서 프리팹을 만들면 모바일에서는 객체가 만들어지지 않을수도 있음
-		GameObject preb = Instantiate( m_BubbleBallPreb, m_ReadyBubbleBallPos, Quaternion.identity ) as GameObject;
+		GameObject preb = Instantiate( m_BubbleBallPreb, m_ReadyBubbleBallPos, Quaternion.identity );
 
 		m_csBubbleBall = preb.GetComponent<csBubbleBall>();
 

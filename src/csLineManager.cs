@@ -100,7 +100,7 @@ public class csLineManager : MonoBehaviour
 	// 블록 만들기
 	private void CreateBlock( int x, int y )
 	{
-		GameObject preb = Instantiate( m_BlockPreb, GetPosition( x, y ), Quaternion.identity ) as GameObject;
+		GameObject preb = Instantiate( m_BlockPreb, GetPosition( x, y ), Quaternion.identity );
 
 		csLine block = preb.GetComponent<csLine>();
 		block.SetXY( x, y );

@@ -73,7 +73,7 @@ public class csMatchManager : MonoBehaviour {
     }
 
     void CreateBlock(int x, int y) {
-        GameObject blockTemp = Instantiate(m_BlockPreb, GetPosition(x, y), Quaternion.identity) as GameObject;
+        GameObject blockTemp = Instantiate(m_BlockPreb, GetPosition(x, y), Quaternion.identity);
         csMatch cBlock = blockTemp.GetComponent<csMatch>();
         cBlock.SetXY(x, y);
         m_AllBlockList.Add(cBlock);

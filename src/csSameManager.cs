@@ -138,7 +138,7 @@ public class csSameManager : MonoBehaviour {
 		}
     }
 	void CreateBlock(int x, int y) {
-        GameObject ob = (GameObject)Instantiate(m_SamePreb, GetPosition(x,y), Quaternion.identity);
+        GameObject ob = Instantiate(m_SamePreb, GetPosition(x,y), Quaternion.identity);
         csSame sm = ob.GetComponent<csSame>();
         int rtype = Random.Range(0, csMyColor.g_instance.m_BlockColor.Length);
 		m_csSame[x,y] = sm;

@@ -90,7 +90,7 @@ public class csSlideManager : MonoBehaviour
     }
 
     void CreateSlide(int x, int y) {
-        GameObject ob = (GameObject)Instantiate(m_SlidePreb);
+        GameObject ob = Instantiate(m_SlidePreb);
         csSlide cs = ob.GetComponent<csSlide>();
         cs.SetBlockInit(x,y,m_SlideCount);
         m_csSlide[x,y] = cs;
