@@ -43,7 +43,7 @@ public class csBrickBall : MonoBehaviour {
                 // A flat ball is always pushed downward so it eventually reaches the bottom wall.
                 if (Mathf.Abs(dir.y) < 0.5f) { dir.y = -0.5f; }
                 m_Rigidbody2D.velocity = dir.normalized * m_ballSpeed;
-                float angle = Mathf.Atan2(m_Rigidbody2D.velocity.y, m_Rigidbody2D.velocity.x) * 57.29578f;
+                float angle = Mathf.Atan2(m_Rigidbody2D.velocity.y, m_Rigidbody2D.velocity.x) * Mathf.Rad2Deg;
                 transform.eulerAngles = new Vector3(0, 0, angle);
                 Invoke("BallMoving", 0.1f);
             }

@@ -113,7 +113,7 @@ public class csBrickBar : MonoBehaviour {
     void BarCreate(Vector2 start, Vector2 end, float distance, int barNum) {
         m_bar[barNum].transform.position = (start + end) / 2;
         m_bar[barNum].transform.localScale = new Vector3(distance, 0.1f, 1.0f);
-        float angle = Mathf.Atan2((end.y - start.y), (end.x - start.x)) * 57.29578f;
+        float angle = Mathf.Atan2((end.y - start.y), (end.x - start.x)) * Mathf.Rad2Deg;
         m_bar[barNum].transform.eulerAngles = new Vector3(0, 0, angle);
     }
     void BarActive(bool active) {

@@ -151,9 +151,8 @@ public class csBubbleStageBuild : MonoBehaviour
 		// 카운트
 		int a = UnityEngine.Random.Range( 0, m_STAGE_COUNT );
 		int b = UnityEngine.Random.Range( 0, m_STAGE_PARAGRAPH );
-		// Encodes the pick as asset*10+paragraph, e.g. asset 2 paragraph 7 is 27; this works
-		// because there are 10 paragraphs.
-		int result = a*10+b;
+		// Encodes the pick as asset*m_STAGE_PARAGRAPH+paragraph, e.g. asset 2 paragraph 7 is 27.
+		int result = a*m_STAGE_PARAGRAPH+b;
 		int cnt = 0;
 		bool isCheck = true;
 
@@ -177,7 +176,7 @@ public class csBubbleStageBuild : MonoBehaviour
 			{
 				a = UnityEngine.Random.Range( 0, m_STAGE_COUNT );
 				b = UnityEngine.Random.Range( 0, m_STAGE_PARAGRAPH );
-				result = a*10+b;
+				result = a*m_STAGE_PARAGRAPH+b;
 			}
 			cnt++;
 			// Bounds the retry loop so the history check cannot hang.

@@ -49,8 +49,7 @@ public class csLine : MonoBehaviour {
     /// The same value goes on x and y, and z stays 1 so 2D sorting is unaffected.
     /// </summary>
     public void SetHeartScale(float scale) {
-        float tempScale = scale;
-        transform.localScale = new Vector3(tempScale, tempScale, 1);
+        transform.localScale = new Vector3(scale, scale, 1);
     }
 
     /// <summary>

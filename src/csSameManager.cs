@@ -48,7 +48,7 @@ public class csSameManager : MonoBehaviour {
 
     void Start () {
 		// The restart marker is parked far off screen until the game ends.
-		m_ReStartTr.transform.position = new Vector3(1000f, 1000f, 0f);
+		m_ReStartTr.position = new Vector3(1000f, 1000f, 0f);
 		ClearCheck();
 		BuildBlocks();
     }
@@ -121,11 +121,11 @@ public class csSameManager : MonoBehaviour {
 		// ends.
 		if(m_LastBlockCount <= 0) {      
 			csParticleManager.g_instance.GoodParticle();
-			m_ReStartTr.transform.position = new Vector3(0f, 0f, 0f);
+			m_ReStartTr.position = new Vector3(0f, 0f, 0f);
 			m_State = State.ReStart;
 		} else if(m_LastBlockCount == 1) {
 			csParticleManager.g_instance.TTParticle();
-			m_ReStartTr.transform.position = new Vector3(0f, 0f, 0f);
+			m_ReStartTr.position = new Vector3(0f, 0f, 0f);
 			m_State = State.ReStart;
 		}
 	}
