@@ -314,7 +314,7 @@ public static class Scenes
         csSlideScore score = Obj("SlideScore", 0, 0).AddComponent<csSlideScore>();
         score.m_TimeText = Text("Time", -4.5f, 8.2f, "");
         score.m_MovesText = Text("Moves", -1.5f, 8.2f, "");
-        score.m_BestTimeTest = Text("BestTime", 1.5f, 8.2f, "");
+        score.m_BestTimeText = Text("BestTime", 1.5f, 8.2f, "");
         score.m_BestMovesText = Text("BestMoves", 4.5f, 8.2f, "");
     }
 

@@ -126,7 +126,7 @@ public class csMine : MonoBehaviour
         return ret;
     }
 
-    public void SetFlagSpirte()
+    public void SetFlagSprite()
     {
         // Revealed cells can no longer be flagged.
         if (m_IsFlip)

@@ -10,7 +10,7 @@ public class csSlide : MonoBehaviour {
     public int m_Num, m_ColorType;
     int m_LastNum;
     float m_Radius;
-    bool m_bWhilte;
+    bool m_bWhite;
     void Awake() {
         m_TextMesh = GetComponentInChildren<TextMesh>();
         m_SpriteRenderer = GetComponentInChildren<SpriteRenderer>();
@@ -18,10 +18,10 @@ public class csSlide : MonoBehaviour {
     void Start() {
         // A saved choice other than "Color" draws tiles white.
         if (PlayerPrefs.GetString("m_BtnColorText", "Color").Equals("Color")) {
-            m_bWhilte = false;
+            m_bWhite = false;
         }
         else {
-            m_bWhilte = true;
+            m_bWhite = true;
         }
         m_ColorType = Random.Range(0, csMyColor.g_instance.m_BlockColor.Length);
         SetColor(m_ColorType);
@@ -64,7 +64,7 @@ public class csSlide : MonoBehaviour {
     }
     public void SetColor(int type) {
         m_ColorType = type;
-        if (m_bWhilte || m_Num == m_LastNum) {
+        if (m_bWhite || m_Num == m_LastNum) {
             m_SpriteRenderer.color = Color.white;
         }
         else {
@@ -81,10 +81,10 @@ public class csSlide : MonoBehaviour {
     }
     public void SetWhite(string white) {
         if (white.Equals("White")) {
-            m_bWhilte = true;
+            m_bWhite = true;
         }
         else {
-            m_bWhilte = false;
+            m_bWhite = false;
         }
         SetColor(m_ColorType);
     }

@@ -15,7 +15,7 @@ public class csSlideManager : MonoBehaviour
 
     private csSlide[,] m_csSlide;
     private int m_SlideCount;
-    private int m_BlanckNum;
+    private int m_BlankNum;
     private int m_x1, m_y1, m_x2, m_y2;
 
     private bool m_bStart;
@@ -37,7 +37,7 @@ public class csSlideManager : MonoBehaviour
         m_BtnColorText.text = PlayerPrefs.GetString("m_BtnColorText", "Color");
         m_BtnCountText.text = m_SlideCount.ToString();
         // The tile numbered N*N is treated as the blank; for a 3 by 3 board that is tile 9.
-        m_BlanckNum = m_SlideCount * m_SlideCount;
+        m_BlankNum = m_SlideCount * m_SlideCount;
         BuildSlide();
     }
     
@@ -202,7 +202,7 @@ public class csSlideManager : MonoBehaviour
             if(x < 0 || m_SlideCount <= x) return false;
             if(y < 0 || m_SlideCount <= y) return false;
 
-            if(m_csSlide[x,y].m_Num == m_BlanckNum) {
+            if(m_csSlide[x,y].m_Num == m_BlankNum) {
                 m_x2 = x;
                 m_y2 = y;
                 return true;

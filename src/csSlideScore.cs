@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class csSlideScore : MonoBehaviour {
     public static csSlideScore g_instance = null;
-    public TextMesh m_TimeText, m_MovesText, m_BestTimeTest, m_BestMovesText;
+    public TextMesh m_TimeText, m_MovesText, m_BestTimeText, m_BestMovesText;
 
 	private int m_nTime;
 	private int m_nMove;
@@ -33,7 +33,7 @@ public class csSlideScore : MonoBehaviour {
         m_nBestTime = PlayerPrefs.GetInt(m_BestTimeKey, 0);       
         m_nBestMove = PlayerPrefs.GetInt(m_BestMovesKey, 0);
         
-        m_BestTimeTest.text = getTime(m_nBestTime);
+        m_BestTimeText.text = getTime(m_nBestTime);
         m_BestMovesText.text = m_nBestMove.ToString();
 
         InitScore();
@@ -67,7 +67,7 @@ public class csSlideScore : MonoBehaviour {
 		if( (m_nTime < m_nBestTime && m_nMove < m_nBestMove) || (m_nBestTime == 0 && m_nBestMove == 0) ) {
 			m_nBestTime = m_nTime;
 			PlayerPrefs.SetInt(m_BestTimeKey,m_nBestTime);
-            m_BestTimeTest.text = getTime(m_nBestTime);
+            m_BestTimeText.text = getTime(m_nBestTime);
             
 			m_nBestMove = m_nMove;
             PlayerPrefs.SetInt(m_BestMovesKey,m_nBestMove);
