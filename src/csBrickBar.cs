@@ -78,32 +78,32 @@ public class csBrickBar : MonoBehaviour {
     /// With no hits at all, hits[0] would be out of range.
     /// </summary>
     int GetRaycastHit2D(Vector2 origin, Vector2 dir, out RaycastHit2D hitout, int FirstRet) {
-        int ret = -1; int nomalIndex = 0;
+        int ret = -1; int hitIndex = 0;
         RaycastHit2D[] hits = Physics2D.RaycastAll(origin, dir, Mathf.Infinity);
         for (int i = 0; i < hits.Length; i++) {
             if (hits[i].collider.tag.Equals("RLWall")) {
-                nomalIndex = i; ret = 1;
+                hitIndex = i; ret = 1;
             }
             else if (hits[i].collider.tag.Equals("TopWall")) {
-                nomalIndex = i; ret = 11;
+                hitIndex = i; ret = 11;
             }
             else if (hits[i].collider.tag.Equals("BottomWall")) {
-                nomalIndex = i; ret = 12;
+                hitIndex = i; ret = 12;
             }
             else if (hits[i].collider.tag.Equals("RStone") && (FirstRet != 3)) {
-                nomalIndex = i; ret = 3; break;
+                hitIndex = i; ret = 3; break;
             }
             else if (hits[i].collider.tag.Equals("LStone") && (FirstRet != 4)) {
-                nomalIndex = i; ret = 4; break;
+                hitIndex = i; ret = 4; break;
             }
             else if (hits[i].collider.tag.Equals("TopStone") && (FirstRet != 13)) {
-                nomalIndex = i; ret = 13; break;
+                hitIndex = i; ret = 13; break;
             }
             else if (hits[i].collider.tag.Equals("BottomStone") && (FirstRet != 14)) {
-                nomalIndex = i; ret = 14; break;
+                hitIndex = i; ret = 14; break;
             }
         }
-        hitout = hits[nomalIndex];
+        hitout = hits[hitIndex];
         return ret;
     }
     /// <summary>

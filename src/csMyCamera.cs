@@ -10,7 +10,7 @@ public class csMyCamera : MonoBehaviour {
     }    
 
 	/// <summary>
-	/// Never called from the code shown here.
+	/// Never called.
 	/// </summary>
 	void SetupCamera() {
 		float width = Screen.width;
@@ -22,15 +22,15 @@ public class csMyCamera : MonoBehaviour {
 		float nw = Screen.width/width;
 		float nh = Screen.height/height;
 		
-		float normal = (nh/(nw/100) - 100) / 200;
-		float wormally = (nw/(nh/100) - 100) / 200;
+		float marginX = (nh/(nw/100) - 100) / 200;
+		float marginY = (nw/(nh/100) - 100) / 200;
 
-		if(nh>nw) { normal = 0; } else { wormally = 0; }
-		float x = camera.rect.x + Mathf.Abs(normal);
-		float y = camera.rect.y + Mathf.Abs(wormally);
-		float w = camera.rect.width + normal*2;
-		float height1 = camera.rect.height + wormally*2; 		
+		if(nh>nw) { marginX = 0; } else { marginY = 0; }
+		float x = camera.rect.x + Mathf.Abs(marginX);
+		float y = camera.rect.y + Mathf.Abs(marginY);
+		float w = camera.rect.width + marginX*2;
+		float h = camera.rect.height + marginY*2; 		
 		
-		camera.rect = new Rect(x, y, w, height1 );
+		camera.rect = new Rect(x, y, w, h );
 	}
 }
