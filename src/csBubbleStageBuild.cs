@@ -16,8 +16,8 @@ public class csBubbleStageBuild : MonoBehaviour
 	private string[,,,]					m_StageWord;
 
 	// 임시로 저장해둘 카운트
-	private int							m_stageCnt1;
-	private int							m_stageCnt2;
+	private int							m_stageIndex;
+	private int							m_paragraphIndex;
 
 	// m_StageWord의 size
 	private	int							m_STAGE_COUNT = 3;
@@ -47,33 +47,33 @@ public class csBubbleStageBuild : MonoBehaviour
 	// 외부 csv 읽어서 초기화
 	void InitStage()
 	{
-		string[] SP_barA = new string[3];
+		string[] separators = new string[3];
 
-		SP_barA[0] = "b";	// 우선 구분자
-		SP_barA[1] = "a";	// 같은 에니미 묶음
-		SP_barA[2] = ",";	// 좌표 
+		separators[0] = "b";	// 우선 구분자
+		separators[1] = "a";	// 같은 에니미 묶음
+		separators[2] = ",";	// 좌표 
 
-		string[] Work1;
-		string[] Work2;
-		string[] Work3;
+		string[] paragraphs;
+		string[] lines;
+		string[] words;
 
 		// Each asset must split into at least 10 "b" paragraphs of 10 "a" lines with 12 comma
 		// fields each, or the indexing throws.
 		for ( int a = 0; a < m_STAGE_COUNT ; a++ )
 		{
-			Work1 = m_StageTextAsset[a].text.Split( SP_barA[0].ToCharArray(), System.StringSplitOptions.RemoveEmptyEntries );
+			paragraphs = m_StageTextAsset[a].text.Split( separators[0].ToCharArray(), System.StringSplitOptions.RemoveEmptyEntries );
 
 			for ( int b = 0; b < m_STAGE_PARAGRAPH; b++  )
 			{
-				Work2 = Work1[b].Split( SP_barA[1].ToCharArray(), System.StringSplitOptions.RemoveEmptyEntries );
+				lines = paragraphs[b].Split( separators[1].ToCharArray(), System.StringSplitOptions.RemoveEmptyEntries );
 
 				for ( int c = 0; c < m_STAGE_LINE ; c++ )
 				{
-					Work3 = Work2[c].Split( SP_barA[2].ToCharArray(), System.StringSplitOptions.RemoveEmptyEntries );
+					words = lines[c].Split( separators[2].ToCharArray(), System.StringSplitOptions.RemoveEmptyEntries );
 
 					for ( int d = 0; d < m_STAGE_WORD ; d++ )
 					{
-						m_StageWord[ a, b, c, d ] = Work3[d].Trim();
+						m_StageWord[ a, b, c, d ] = words[d].Trim();
 					}
 				}
 			}
@@ -82,7 +82,7 @@ public class csBubbleStageBuild : MonoBehaviour
 	//--------------------------
 
 	// 다음 스테이지
-	public void NextStage( int Particle )
+	public void NextStage( int result )
 	{
 		// 블럭 초기화
 		csBubbleManager.g_instance.ClearValue();
@@ -91,7 +91,7 @@ public class csBubbleStageBuild : MonoBehaviour
 		CheckStage();
 
 		// 잘 맞췄을때
-		if( Particle==1 )
+		if( result==1 )
 		{
 			// 블록 모두 삭제
 			csBubbleManager.g_instance.DeleteAllBlocks();
@@ -103,7 +103,7 @@ public class csBubbleStageBuild : MonoBehaviour
 			Invoke( "UpdateStage", 1.0f );
 		}
 		// 틀렸을때
-		else if( Particle==2 )
+		else if( result==2 )
 		{
 			// 파괴하는 것 메시지 출력
 			csParticleManager.g_instance.TTParticle();
@@ -139,7 +139,7 @@ public class csBubbleStageBuild : MonoBehaviour
 			{
 				// A field ending in "1" places a bubble; colours are drawn from 0..4 regardless of
 				// the palette size.
-				if( m_StageWord[m_stageCnt1, m_stageCnt2, i, j].EndsWith("1") )
+				if( m_StageWord[m_stageIndex, m_paragraphIndex, i, j].EndsWith("1") )
 					csBubbleManager.g_instance.CreateBubble( j, i, UnityEngine.Random.Range( 0, 5 ) );
 			}
 		}
@@ -186,8 +186,8 @@ public class csBubbleStageBuild : MonoBehaviour
 			}
 		}
 
-		m_stageCnt1 = a;
-		m_stageCnt2 = b;
+		m_stageIndex = a;
+		m_paragraphIndex = b;
 		m_stageList.Add( result );
 
 		// 30개를 넘으면 리셋
