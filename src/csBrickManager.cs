@@ -50,9 +50,9 @@ public class csBrickManager : MonoBehaviour {
         int addBall = Random.Range(0, 8);
         for (int i = 0; i < 8; i++) {
             if (i == addBall) {
-                GameObject BrickBall = Instantiate(m_BrickAddBallPreb, Vector2.zero, Quaternion.identity);
-                csBrickAddBall brickheart = BrickBall.GetComponent<csBrickAddBall>();
-                brickheart.SetBlock(i);
+                GameObject BrickAddBall = Instantiate(m_BrickAddBallPreb, Vector2.zero, Quaternion.identity);
+                csBrickAddBall brickaddball = BrickAddBall.GetComponent<csBrickAddBall>();
+                brickaddball.SetBlock(i);
             }
             else if (Random.Range(0, 2) == 0) {
                 GameObject BrickStone = Instantiate(m_BrickStonePreb, Vector2.zero, Quaternion.identity);

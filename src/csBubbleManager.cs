@@ -210,8 +210,8 @@ public class csBubbleManager : MonoBehaviour
 	// 버블 만들기
 	public void CreateBubble( int x, int y, int ColorType )
 	{
-		GameObject preb = Instantiate( m_BubbleStonePreb, GetPosition( x, y ), Quaternion.identity );
-		m_csBubbleStone[x, y] = preb.GetComponent<csBubbleStone>();
+		GameObject bubble = Instantiate( m_BubbleStonePreb, GetPosition( x, y ), Quaternion.identity );
+		m_csBubbleStone[x, y] = bubble.GetComponent<csBubbleStone>();
 
 		// 활성화
 		m_isActive[x,y] = true;
@@ -225,7 +225,7 @@ public class csBubbleManager : MonoBehaviour
 		m_LeftBubbleCnt++;
 
 		// 버블이 밑에 도달하면 게임 오버
-		if( preb.transform.position.y < -7.0f )
+		if( bubble.transform.position.y < -7.0f )
 			m_State = State.White;
 	}
 
@@ -234,9 +234,9 @@ public class csBubbleManager : MonoBehaviour
 	{
 		// 다음 버블 볼 색상
 		// 이곳에서 프리팹을 만들면 모바일에서는 객체가 만들어지지 않을수도 있음
-		GameObject preb = Instantiate( m_BubbleBallPreb, m_ReadyBubbleBallPos, Quaternion.identity );
+		GameObject ball = Instantiate( m_BubbleBallPreb, m_ReadyBubbleBallPos, Quaternion.identity );
 
-		m_csBubbleBall = preb.GetComponent<csBubbleBall>();
+		m_csBubbleBall = ball.GetComponent<csBubbleBall>();
 
 		// 다음 버블 볼
 		if ( m_ColorTypeCnt[m_NextBubbleBallColorType ] == 0 )
@@ -253,17 +253,17 @@ public class csBubbleManager : MonoBehaviour
 	// 버블의 색상 리턴 - 있다면 있는거중에 출력, 없다면 아무거나
 	private int GetBallColorType()
 	{
-		bool Is = false;
+		bool hasColor = false;
 		for ( int i = 0; i < m_ColorTypeCnt.Length ; i++ )
 		{
 			if ( m_ColorTypeCnt[i] != 0 )
 			{
-				Is = true;
+				hasColor = true;
 			}
 		}
 
 		int type;
-		if ( Is )
+		if ( hasColor )
 		{
 			// Loops until a colour still present is drawn; the guard above ensures one exists.
 			do

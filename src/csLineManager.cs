@@ -100,9 +100,9 @@ public class csLineManager : MonoBehaviour
 	// 블록 만들기
 	private void CreateBlock( int x, int y )
 	{
-		GameObject preb = Instantiate( m_BlockPreb, GetPosition( x, y ), Quaternion.identity );
+		GameObject obj = Instantiate( m_BlockPreb, GetPosition( x, y ), Quaternion.identity );
 
-		csLine block = preb.GetComponent<csLine>();
+		csLine block = obj.GetComponent<csLine>();
 		block.SetXY( x, y );
 		block.SetHeartScale( m_BlockSize );
 
@@ -255,7 +255,7 @@ public class csLineManager : MonoBehaviour
 	private void RemoveHearts()
 	{
 		// 블록이 만들어질 좌표
-		int[] Count = new int[]{ 7, 8, 7, 8, 7, 8, 7, 8 };
+		int[] spawnY = new int[]{ 7, 8, 7, 8, 7, 8, 7, 8 };
 
 		// 3개 이상 이면
 		if ( m_SelBlockList.Count > 2 )
@@ -269,8 +269,8 @@ public class csLineManager : MonoBehaviour
 			// 만들 블럭 x, y
 			for ( int i = 0 ; i < m_SelBlockList.Count ; i++ )
 			{
-				Count[m_SelBlockList[i].m_x]++;
-				CreateBlock( m_SelBlockList[i].m_x, Count[m_SelBlockList[i].m_x] );
+				spawnY[m_SelBlockList[i].m_x]++;
+				CreateBlock( m_SelBlockList[i].m_x, spawnY[m_SelBlockList[i].m_x] );
 			}
 
 			// 사라질 블럭 체크

@@ -73,8 +73,8 @@ public class csMatchManager : MonoBehaviour {
     }
 
     void CreateBlock(int x, int y) {
-        GameObject blockTemp = Instantiate(m_BlockPreb, GetPosition(x, y), Quaternion.identity);
-        csMatch cBlock = blockTemp.GetComponent<csMatch>();
+        GameObject obj = Instantiate(m_BlockPreb, GetPosition(x, y), Quaternion.identity);
+        csMatch cBlock = obj.GetComponent<csMatch>();
         cBlock.SetXY(x, y);
         m_AllBlockList.Add(cBlock);
     }
@@ -294,14 +294,14 @@ public class csMatchManager : MonoBehaviour {
     void RemoveHearts() {
         // Spawn rows start above the top row, which is 8. The first refill in a column goes to y =
         // 9, the next to 10, and so on.
-        int[] colMatch = new int[] { 8, 8, 8, 8, 8, 8, 8, 8 };
+        int[] spawnY = new int[] { 8, 8, 8, 8, 8, 8, 8, 8 };
         if (2 < m_SelBlockList.Count) {
             m_State = State.Removing;
             for (int i = 0; i < m_SelBlockList.Count; i++) {
-                colMatch[m_SelBlockList[i].m_x]++;
+                spawnY[m_SelBlockList[i].m_x]++;
                 // Replacements are added to the full list before the drop counts are made. This
                 // lets them also gain a drop for each removed tile below them in their column.
-                CreateBlock(m_SelBlockList[i].m_x, colMatch[m_SelBlockList[i].m_x]);
+                CreateBlock(m_SelBlockList[i].m_x, spawnY[m_SelBlockList[i].m_x]);
             }
 
             for (int i = 0; i < m_SelBlockList.Count; i++) {

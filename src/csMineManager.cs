@@ -47,9 +47,9 @@ public class csMineManager : MonoBehaviour
     private void CreateMine(int x, int y)
     {
         GameObject block = Instantiate(m_MinePreb);
-        csMine mind = block.GetComponent<csMine>();
-        mind.SetBlockInit(x, y, m_BlockMode);
-        m_csMine[x, y] = mind;
+        csMine mine = block.GetComponent<csMine>();
+        mine.SetBlockInit(x, y, m_BlockMode);
+        m_csMine[x, y] = mine;
     }
 
     private void Update()
@@ -128,18 +128,18 @@ public class csMineManager : MonoBehaviour
                 }
 
                 int cnt = 0;
-                for (int tempY = -1; tempY < 2; tempY++)
+                for (int di = -1; di < 2; di++)
                 {
-                    for (int tempX = -1; tempX < 2; tempX++)
+                    for (int dj = -1; dj < 2; dj++)
                     {
                         // Skips neighbour offsets that fall outside the grid on any edge; the
                         // centre offset is the cell itself, which is not a mine.
-                        if ((i == 0 && tempY == -1) || (i == m_BlockMode - 1 && tempY == 1) || (j == 0 && tempX == -1) || (j == m_BlockMode - 1 && tempX == 1))
+                        if ((i == 0 && di == -1) || (i == m_BlockMode - 1 && di == 1) || (j == 0 && dj == -1) || (j == m_BlockMode - 1 && dj == 1))
                         {
                             continue;
                         }
 
-                        if (m_csMine[i + tempY, j + tempX].m_Num == 9)
+                        if (m_csMine[i + di, j + dj].m_Num == 9)
                         {
                             cnt++;
                         }
