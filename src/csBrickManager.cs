@@ -39,7 +39,7 @@ public class csBrickManager : MonoBehaviour {
         m_GameOver = false;
         m_State = State.Stop;
         m_Size = 1.5f; m_Stage = 1; m_BallX = 0;
-        m_BallCountText.text = ("1");
+        m_BallCountText.text = "1";
         m_BtnDownColor.color = Color.white;
         CreateStones();
         CreateBall();
@@ -77,7 +77,7 @@ public class csBrickManager : MonoBehaviour {
             csBrickBall ball = obj.GetComponent<csBrickBall>();
             ball.OnYourMark();
             m_ballList.Add(ball);
-            m_BallCountText.text = (m_ballList.Count).ToString();
+            m_BallCountText.text = m_ballList.Count.ToString();
         }
     }
     void Update() {

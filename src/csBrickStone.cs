@@ -28,7 +28,7 @@ public class csBrickStone : MonoBehaviour {
     public void SetBlock(int x) {
         float size = csBrickManager.g_instance.m_Size;
         m_BreakCount = csBrickManager.g_instance.m_Stage;
-        m_TextMesh.text = (m_BreakCount).ToString();
+        m_TextMesh.text = m_BreakCount.ToString();
         transform.localScale = new Vector3(size, size, 1);
         transform.position = new Vector2(-5.25f + x * size, -6.75f + 7 * size);
     }
@@ -76,7 +76,7 @@ public class csBrickStone : MonoBehaviour {
             }
             else {
                 csAudioManager.g_instance.PlayAudio("Gravitas");
-                m_TextMesh.text = (m_BreakCount).ToString();
+                m_TextMesh.text = m_BreakCount.ToString();
             }
         }
     }

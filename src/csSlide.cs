@@ -59,7 +59,7 @@ public class csSlide : MonoBehaviour {
             m_TextMesh.text = string.Empty;
         }
         else {
-            m_TextMesh.text = (m_Num).ToString();
+            m_TextMesh.text = m_Num.ToString();
         }
     }
     public void SetColor(int type) {
@@ -76,7 +76,7 @@ public class csSlide : MonoBehaviour {
             m_TextMesh.text = string.Empty;
         }
         else {
-            m_TextMesh.text = (m_Num).ToString();
+            m_TextMesh.text = m_Num.ToString();
         }
     }
     public void SetWhite(string white) {
